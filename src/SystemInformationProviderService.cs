@@ -7,7 +7,7 @@ namespace SystemInformationProvider;
 /// <summary>
 /// Service to provide various system-related information.
 /// </summary>
-public class SystemInformationProviderService : ISystemInformationProvider
+public class SystemInformationProviderService : ISystemInformationProvider, IHardwareIdProvider, INetworkProvider
 {
     /// <summary>
     /// Created and owned by this instance, and used for both the startup values and later
